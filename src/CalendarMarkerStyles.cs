@@ -1,10 +1,5 @@
 using ALBELOR.UI.React;
-using ALBELOR.UI.React.DOM;
 using static ALBELOR.UI.React.DOM.styles;
-using static ALBELOR.UI.React.DOM.attributes;
-using static ALBELOR.UI.React.svg;
-using ALBELOR.UI.Common;
-using static ALBELOR.MUI.ACLUI;
 using System.Runtime.CompilerServices;
 using ALBELOR.UI;
 using ALBELOR.CSS;
@@ -19,7 +14,7 @@ public class CalendarMarkerStyles
 {
     static CalendarMarkerStyles()
     {
-        DOM.RegisterStyles<CalendarMarkerStyles>(null);
+        ALBELOR.UI.React.DOM.RegisterStyles<CalendarMarkerStyles>(null);
     }
 
     public static Style CalendarBody = Style.Create(new
@@ -45,7 +40,7 @@ public class CalendarMarkerStyles
     /// Only the first child of each week row gets a left border, since every day cell draws just
     /// its right border; together they close the grid without doubled lines.
     /// </summary>
-    public static Style CalendarFirstRow = Style.Create(new
+    public static Style CalendarFirstRow = Style.Create(new Dictionary<string, object>
     {
         [".WeekRow > :first-child"] = new { borderLeftStyle = "solid" }
     });
@@ -54,16 +49,16 @@ public class CalendarMarkerStyles
     /// Day cells draw top, bottom and right borders only, so neighbouring cells share one line
     /// between them.
     /// </summary>
-    public static Style CalendarDay = Style.Combine(FlexDisplay, Style.Create(new
+    public static Style CalendarDay = Style.Combine(FlexDisplay, Style.Create(new Dictionary<string, object>
     {
         //// Sizes
-        flex = "1 1 auto",
-        minWidth = 40,
-        height = 20,
+        ["flex"] = "1 1 auto",
+        ["minWidth"] = 40,
+        ["height"] = 20,
 
         //// Display
-        justifyContent = "center",
-        alignItems = "center",
+        ["justifyContent"] = "center",
+        ["alignItems"] = "center",
 
         [".WeekDayRow > *"] = new
         {

@@ -14,7 +14,6 @@ using ALBELOR.Net;
 using ALBELOR.Sys;
 using ALBELOR.UI.React;
 
-using static ALBELOR.Sys.Resources;
 using static ALBELOR.UI.React.DOM;
 using static ALBELOR.MUI.Styles;
 
@@ -389,9 +388,9 @@ public static class DOM
         return DropdownPickerComponent<TEnum>.Use(localize(field.Value),
                                                     Enum.GetValues<TEnum>().Except(blacklist ?? Enumerable.Empty<TEnum>()),
                                                     renderer,
-                                                    onSelect: onSelect,
+                                                    selectItem: onSelect,
                                                     placement,
-                                                    dependency: field);
+                                                    key: field);
     }
 
 
@@ -423,9 +422,9 @@ public static class DOM
 
         return Row(BasicStyles.AlignItemsBaseline,
             ALBELOR.UI.React.DOM.Text(caption, captionStyle),
-            DropdownPickerComponent<TID>.Use(reference: getProperty(currentEntry, getText) ?? T.None.ToString(),
-                  entries: ids,
-                  renderer: (id) => Text(getProperty(getEntry(id), getText) ?? T.None.ToString()), onSelect: setID, placement));
+            DropdownPickerComponent<TID>.Use(label: getProperty(currentEntry, getText) ?? T.None.ToString(),
+                  collection: ids,
+                  renderItem: (id) => Text(getProperty(getEntry(id), getText) ?? T.None.ToString()), selectItem: setID, placement));
     }
     #endregion
     #endregion
@@ -512,7 +511,7 @@ public static class DOM
         => GenericSpecializedInput(label, val, setter, s => DateOnly.Parse(s), "date", d => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), min, max, style ?? BasicStyles.W10C, errorText, node => { if (DateOnly.Parse(node.Text!) == default) node.Text = null; });
 
     [SuppressMessage("Usage", "ALBELOR1014:JSON may only be used in Client-Code")] public static VNode TimeInput(string label, TimeOnly val, Action<TimeOnly> setter, Style? style = null, TimeOnly? min = null, TimeOnly? max = null, bool showSeconds = false, string? errorText = null)
-        => GenericSpecializedInput(label, val, setter, s => TimeOnly.Parse(s), "time", _time => showSeconds ? FormatTime(_time, "") : FormatTime(_time, ""), min, max, style ?? (showSeconds ? BasicStyles.W10C : BasicStyles.W8C), errorText, node => { if (showSeconds) node.CustomAttributes += "step='1'"; });
+        => GenericSpecializedInput(label, val, setter, s => TimeOnly.Parse(s), "time", _time => showSeconds ? FormatTime(_time, "HH:mm:ss") : FormatTime(_time, "HH:mm"), min, max, style ?? (showSeconds ? BasicStyles.W10C : BasicStyles.W8C), errorText, node => { if (showSeconds) node.CustomAttributes += "step='1'"; });
     private static string FormatTime(TimeOnly _time, string _format) => _time.ToString(_format, CultureInfo.InvariantCulture);
 
 

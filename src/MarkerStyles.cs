@@ -1,10 +1,5 @@
 using ALBELOR.UI.React;
-using ALBELOR.UI.React.DOM;
 using static ALBELOR.UI.React.DOM.styles;
-using static ALBELOR.UI.React.DOM.attributes;
-using static ALBELOR.UI.React.svg;
-using ALBELOR.UI.Common;
-using static ALBELOR.MUI.ACLUI;
 using System.Runtime.CompilerServices;
 using ALBELOR.UI;
 using ALBELOR.CSS;
@@ -20,7 +15,7 @@ public class MarkerStyles
 {
     static MarkerStyles()
     {
-        DOM.RegisterStyles<MarkerStyles>(null);
+        ALBELOR.UI.React.DOM.RegisterStyles<MarkerStyles>(null);
     }
 
     /// <summary>

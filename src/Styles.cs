@@ -6,7 +6,6 @@ using static ALBELOR.CSS.DOM;
 
 namespace ALBELOR.MUI;
     
-using ALBELOR.UI.React.DOM;
 
 
 internal class Styles
@@ -491,7 +490,7 @@ internal class Styles
             BasePadding,
             BackgroundColor("#f9f9f9"),
             MinWidth("160px"),
-            DOM.BoxShadow("0px 8px 16px 0px rgba(0,0,0,0.2)"),
+            ALBELOR.CSS.DOM.BoxShadow("0px 8px 16px 0px rgba(0,0,0,0.2)"),
             Def($"&.{Show}",
                 Visibility("visible")),
             MaxHeight("24rem"), Overflow("auto"),
@@ -515,7 +514,7 @@ internal class Styles
             Position("absolute"),
             BackgroundColor("#f9f9f9"),
             MinWidth("160px"),
-            DOM.BoxShadow("0px 8px 16px 0px rgba(0,0,0,0.2)"),
+            ALBELOR.CSS.DOM.BoxShadow("0px 8px 16px 0px rgba(0,0,0,0.2)"),
             ZIndex("1"),
             MaxHeight("24rem"), Overflow("auto"),
             Def($"&.{Show}",
@@ -820,7 +819,7 @@ internal class Styles
         Def($".{ModalFooter}, .{ModalHeader}", FlexShrink("0"))
     );
 
-    private Declaration BoxShadow => DOM.BoxShadow("6px 8px 6px 0px rgb(0 0 0 / 20%)");
+    private Declaration BoxShadow => ALBELOR.CSS.DOM.BoxShadow("6px 8px 6px 0px rgb(0 0 0 / 20%)");
 
     /// <summary>
     /// Page layout: an outer flex column holds the header/footer and the sidebars around the main
@@ -945,7 +944,7 @@ internal class Styles
             Position("absolute"), Height("100%"), Width("100%"), Overflow("hidden"),
             Display("flex"), FlexDirection("column"), BackgroundColor(CurrentTheme.BackgroundColor)
         ),
-        DOM.MediaQuery("print",
+        ALBELOR.CSS.DOM.MediaQuery("print",
             Def($".{HeaderOrFooterContainer}, .{LeftSidebarContainer}, .{RightSidebarContainer}",
                  Display("none"))
         ),
@@ -962,7 +961,7 @@ internal class Styles
             InnerContainer,
             Width("100%"), Overflow("auto"), Display("flex"), FlexDirection("column")
         ),
-        DOM.MediaQuery("print", RuleSet(Def(MainAreaContainer,
+        ALBELOR.CSS.DOM.MediaQuery("print", RuleSet(Def(MainAreaContainer,
                                     PaddingBottom("10rem")), Def("::-webkit-scrollbar", Display("none")))
         ),
         Def(LeftSidebarContainer,
@@ -1122,7 +1121,7 @@ internal class Styles
                     AndDef(":first-child",
                         Position("relative"), Width("18px"), Height("18px"), BorderRadius("4px"),
                         Transform("scale(1)"), Border("1px solid #cccfdb"), Transition("background-color 0.2s ease"),
-                        DOM.BoxShadow("0 1px 1px rgba(0,16,75,0.05)"), FlexShrink("0"),
+                        ALBELOR.CSS.DOM.BoxShadow("0 1px 1px rgba(0,16,75,0.05)"), FlexShrink("0"),
                         ChildDef("svg",
                             Position("absolute"), Top("3px"), Left("2px"), Fill("none"),
                             Stroke("#fff"), StrokeWidth("2"), StrokeLinecap("round"), StrokeLinejoin("round"),

@@ -1,10 +1,5 @@
 using ALBELOR.UI.React;
-using ALBELOR.UI.React.DOM;
 using static ALBELOR.UI.React.DOM.styles;
-using static ALBELOR.UI.React.DOM.attributes;
-using static ALBELOR.UI.React.svg;
-using ALBELOR.UI.Common;
-using static ALBELOR.MUI.ACLUI;
 using System.Runtime.CompilerServices;
 using ALBELOR.UI;
 using System.Linq;
@@ -23,10 +18,10 @@ public class StylesBase<T>
 
     static StylesBase()
     {
-        DOM.RegisterStyles<DefaultStyles>(null);
-        DOM.RegisterStyles<Styles>(null);
-        DOM.RegisterStyles<BasicStyles>(null);
-        DOM.RegisterStyles<T>(null);
+        ALBELOR.UI.React.DOM.RegisterStyles<DefaultStyles>(null);
+        ALBELOR.UI.React.DOM.RegisterStyles<Styles>(null);
+        ALBELOR.UI.React.DOM.RegisterStyles<BasicStyles>(null);
+        ALBELOR.UI.React.DOM.RegisterStyles<T>(null);
     }
 
     public StylesBase(string theme)
@@ -50,10 +45,10 @@ public class StylesBase<T>
     {
         // Rules are concatenated in this order so that later sets, ending with this instance,
         // follow the shared ones in the output.
-        return DOM.GetRulesOfType(new DefaultStyles())
-            .Concat(DOM.GetRulesOfType(new BasicStyles(CurrentTheme)))
-            .Concat(DOM.GetRulesOfType(new Styles(CurrentTheme)))
-            .Concat(DOM.GetRulesOfType(this))
+        return ALBELOR.CSS.DOM.GetRulesOfType(new DefaultStyles())
+            .Concat(ALBELOR.CSS.DOM.GetRulesOfType(new BasicStyles(CurrentTheme)))
+            .Concat(ALBELOR.CSS.DOM.GetRulesOfType(new Styles(CurrentTheme)))
+            .Concat(ALBELOR.CSS.DOM.GetRulesOfType(this))
             .ToArray();
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using ALBELOR.Sys.Logging;
 using ALBELOR.UI.React;
 
 namespace ALBELOR.MUI.Components;

@@ -1,4 +1,3 @@
-using static ALBELOR.MUI.CssNames;
 
 namespace ALBELOR.MUI.Components;
 
@@ -99,13 +98,13 @@ public class DropdownPickerComponent<T>
 								Styles.DropEntry,
 								() => { actionWrapper.OnClick?.Invoke(); state.Close(); },
 								DOM.Text(i.Label)
-							).WithOnContent(actionWrapper.WithContent) :
+							).WithContent(actionWrapper.WithContent) :
 							i is CommandActionWrapper commandActionWrapper ?
 							DOM.Div(
 								Styles.DropEntry,
 								() => commandActionWrapper.OnClick() is { } cmd ? cmd with { OnSuccess = cmd.OnSuccess + state.Close } : null!,
 								DOM.Text(i.Label)
-							).WithOnContent(commandActionWrapper.WithContent) :
+							).WithContent(commandActionWrapper.WithContent) :
 							null!;
 						}))
 					) : null,

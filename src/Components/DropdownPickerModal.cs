@@ -44,7 +44,7 @@ namespace ALBELOR.MUI.Components {
                 DOM.Button(T.Cancel, DOM.ButtonType.OutlineAttention, () => {
                     Form = null;
                 })
-            }, null, DOM.ModalSize.Regular, () => Form = null);
+            }, Error, DOM.ModalSize.Regular, () => Form = null);
         }
     }
 }

@@ -1,6 +1,4 @@
 using ALBELOR.MUI.Controller;
-using ALBELOR.MUI.Models;
-using static ALBELOR.MUI.CssNames;
 
 namespace ALBELOR.MUI.Components;
 

@@ -1,4 +1,3 @@
-using static ALBELOR.MUI.CssNames;
 
 namespace ALBELOR.MUI.Components;
 

@@ -1,5 +1,4 @@
 using ALBELOR.MUI.Controller;
-using static ALBELOR.MUI.CssNames;
 
 namespace ALBELOR.MUI.Components;
 

@@ -119,7 +119,7 @@ namespace ALBELOR.MUI.Components
 			{
 				return DOM.Div((Styles.PageItem & (pageIndex == state.CurrentPageIndex ? Styles.Active : null) & Styles.TextAlignCenter),
 						pageIndex == state.CurrentPageIndex ? null : () => state.CurrentPageIndex = pageIndex,
-						DOM.FlowText($"{pageIndex + 1}", Styles.PaginationFlowText));
+						ALBELOR.UI.React.DOM.FlowText($"{pageIndex + 1}", Styles.PaginationFlowText));
 			}
 
 			return DOM.Div(Styles.Pager,

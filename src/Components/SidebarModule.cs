@@ -6,7 +6,7 @@ using ALBELOR.MUI.Controller;
 using ALBELOR.Sys;
 using ALBELOR.UI.React;
 using static ALBELOR.UI.React.DOM;
-using static ALBELOR.MUI.MenuClasses;
+using static ALBELOR.MUI.Components.MenuClasses;
 
 namespace ALBELOR.MUI.Components
 {

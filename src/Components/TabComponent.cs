@@ -39,7 +39,7 @@ namespace ALBELOR.MUI.Components
             return DOM.Div(Styles.NavItem, item.IsDisabled ? null : OnClick,
                 DOM.Div(Styles.NavLink & (state.CurrentTabIndex == index ? Styles.Active : null) & (item.IsDisabled ? Styles.Disabled : null),
                     item.Text,
-                    item.BadgeCount == null ? null : DOM.FlowText(item.BadgeCount.Value.ToString(), Styles.BaseMarginRight & Styles.Badge & Styles.BadgeInfo)
+                    item.BadgeCount == null ? null : ALBELOR.UI.React.DOM.FlowText(item.BadgeCount.Value.ToString(), Styles.BaseMarginRight & Styles.Badge & Styles.BadgeInfo)
             ));
             void OnClick()
             {

@@ -131,7 +131,7 @@ namespace ALBELOR.MUI.Components
             /// No badge is rendered when no count function is given. A count of zero still shows
             /// "0".
             /// </summary>
-            protected override VNode RenderExtraContent() => GetbadgeCount != null ? DOM.FlowText(GetbadgeCount().ToString(), Styles.BadgePosition & Styles.BaseMarginRight & Styles.Badge & Styles.BadgeInfo) : null;
+            protected override VNode RenderExtraContent() => GetbadgeCount != null ? ALBELOR.UI.React.DOM.FlowText(GetbadgeCount().ToString(), Styles.BadgePosition & Styles.BaseMarginRight & Styles.Badge & Styles.BadgeInfo) : null;
         }
 
         public class UserAndLogoutTile
@@ -184,8 +184,9 @@ namespace ALBELOR.MUI.Components
                 return ((Show?.Invoke() ?? true) ? DOM.Row(Styles.UserAndLogout, () =>
                 {
                     Onclick?.Invoke();
-                    SetContent?.Invoke(GetContent);
-                }, DOM.FlowText(InternationalString.T(GetUsername()), Styles.BaseMarginRight)
+                    if (GetContent != null)
+                        SetContent?.Invoke(GetContent);
+                }, ALBELOR.UI.React.DOM.FlowText(InternationalString.T(GetUsername()), Styles.BaseMarginRight)
                 , icon) : null);
             }
 

@@ -90,7 +90,7 @@ namespace ALBELOR.MUI.Controller
                     LeftSidebar is { IsExpanded: true } ? DOM.Div(Styles.LeftSidebarContainer, LeftSidebar.Render()) : null,
                     DOM.Col(BasicStyles.H100,
                         DOM.Row(Styles.HeaderOrFooterContainer & BasicStyles.AlignItemsBaseline,
-                            LeftSidebar is { IsExpanded: false } ? DOM.IconButton("fas fa-bars", onClick: () => LeftSidebar.IsExpanded = true) : null,
+                            LeftSidebar is { IsExpanded: false } ? DOM.IconButton("fas fa-bars", action: () => LeftSidebar.IsExpanded = true) : null,
                             (view.Header ?? RenderDefaultHeaderContent())
                         ),
                         DOM.Div(Styles.MainAreaContainer,

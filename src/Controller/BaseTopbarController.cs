@@ -1,8 +1,5 @@
 using System;
 using ALBELOR.Sys;
-using ALBELOR.Sys.Cache;
-using ALBELOR.Sys.Local;
-using ALBELOR.Sys.Logging;
 using ALBELOR.UI.React;
 using ALBELOR.MUI.Components;
 using ALBELOR.MUI.Controller;

@@ -1,4 +1,3 @@
-using ALBELOR.UI.Common;
 
 namespace ALBELOR.MUI.Form;
 

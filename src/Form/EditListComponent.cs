@@ -276,7 +276,7 @@ namespace ALBELOR.MUI.Form
       //---------------------------------------------------------------------
       private static VNode? RenderDeleteButton(EditListComponent<TSource, TEdit, TID> state, DeleteParams? delete) => !state.CanButtonDisplay(delete, state.CurrentlyEdited) || (delete.IsDeleted?.Invoke(state.CurrentlyEdited.Entry) == true)
          ? null
-         : DeletionConfirmationComponent.Use(reason => delete.Delete(state.CurrentlyEdited, reason), onDelete: state.OnSuccess);
+         : DeletionConfirmationComponent.Use(reason => delete.Delete(state.CurrentlyEdited, reason), additionalAction: state.OnSuccess);
 
       //---------------------------------------------------------------------
       private static VNode? RenderReverseDeletionButton(EditListComponent<TSource, TEdit, TID> state, DeleteParams? delete) => !state.CanButtonDisplay(delete, state.CurrentlyEdited) || (delete.ReverseDeletion == null || delete.IsDeleted?.Invoke(state.CurrentlyEdited.Entry) != true)
@@ -286,7 +286,7 @@ namespace ALBELOR.MUI.Form
       //---------------------------------------------------------------------
       private static VNode? RenderApplyButton(EditListComponent<TSource, TEdit, TID> state, Func<TEdit, ICommand>? applyChanges, DeleteParams? delete) => applyChanges == null || (state.CurrentlyEdited != default && delete?.IsDeleted?.Invoke(state.CurrentlyEdited.Entry) == true)
          ? null
-         : DOM.Button(state.ModalTexts.Apply, onClick: () => state.GetApplyOnClick(applyChanges), opaque: state.CurrentlyEdited?.NumberOfErrors == 0 && state.CurrentlyEdited?.NumberOfChanges > 0);
+         : DOM.Button(state.ModalTexts.Apply, DOM.ButtonType.Primary, onClick: () => state.GetApplyOnClick(applyChanges), isEnabled: state.CurrentlyEdited?.NumberOfErrors == 0 && state.CurrentlyEdited?.NumberOfChanges > 0);
 
       /// <summary>
       /// Record-specific buttons need their feature configured and an existing record open. They

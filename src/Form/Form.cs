@@ -2,7 +2,6 @@ using System.Collections;
 using System.Diagnostics.CodeAnalysis;
 using System.Reflection;
 using ALBELOR.Sys;
-using ALBELOR.UI.Common;
 
 namespace ALBELOR.MUI.Form;
 

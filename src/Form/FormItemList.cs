@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Diagnostics.CodeAnalysis;
-using ALBELOR.UI.Common;
 using ALBELOR.UI.React;
 
 namespace ALBELOR.MUI.Form;
@@ -134,7 +133,7 @@ public abstract class FormItemList<T> : Form, IFormItemList<T>
 		if (item is null || currentIndex == 0)
 			return null;
 		
-		return DOM.Button("▲", ALBELOR.UI.React.DOM.ButtonType.OutlinePrimary, () => Move(currentIndex - 1, item), true);
+		return DOM.Button("▲", DOM.ButtonType.OutlinePrimary, () => Move(currentIndex - 1, item), true);
 	}
 
 	private VNode? RenderDownButton(T item) 
@@ -143,7 +142,7 @@ public abstract class FormItemList<T> : Form, IFormItemList<T>
 		if (item is null || currentIndex == List.Count - 1)
 			return null;
 		
-		return DOM.Button("▼", ALBELOR.UI.React.DOM.ButtonType.OutlinePrimary, () => Move(currentIndex + 1, item), true);
+		return DOM.Button("▼", DOM.ButtonType.OutlinePrimary, () => Move(currentIndex + 1, item), true);
 	}
 
 	public void Move(int newIndex, T item)

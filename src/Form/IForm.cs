@@ -20,13 +20,4 @@ namespace ALBELOR.MUI.Form
         /// <summary>Resets the form to it's origin state.</summary>
         void Reset();
     }
-
-    /// <summary>
-    /// Counts changes; kept internal to the form code.
-    /// </summary>
-    internal interface IChangesCountStrategy
-    {
-        int NumberOfChanges { get; }
-        bool HasChanges { get; }
-    }
 }

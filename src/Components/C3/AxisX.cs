@@ -15,6 +15,7 @@ public class AxisX : BaseAxis
     public decimal? Height { get; init; }
     public (decimal min, decimal max)? Extent { get; init; }
     public AxisPaddingX Padding { get; init; }
+    public TickX Tick { get; init; }
 
     public override IEnumerable<string> GetProperties()
     {
@@ -36,6 +37,8 @@ public class AxisX : BaseAxis
             yield return FormattableString.Invariant($"extent: [{Extent.Value.min:F2}, {Extent.Value.max:F2}]");
         if (Padding != null)
             yield return PropertyProp("padding", Padding);
+        if (Tick != null)
+            yield return PropertyProp("tick", Tick);
     }
 }
 

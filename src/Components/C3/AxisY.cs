@@ -16,6 +16,7 @@ public class AxisY2 : BaseAxis
     /// </summary>
     public bool? Inner { get; init; }
     public AxisPaddingY Padding { get; init; }
+    public TickY2 Tick { get; init; }
 
     public override IEnumerable<string> GetProperties()
     {
@@ -32,6 +33,8 @@ public class AxisY2 : BaseAxis
             yield return BoolProp("inner", Inner.Value);
         if (Padding != null)
             yield return PropertyProp("padding", Padding);
+        if (Tick != null)
+            yield return PropertyProp("tick", Tick);
     }
 
 }

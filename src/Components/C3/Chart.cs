@@ -65,11 +65,12 @@ namespace ALBELOR.MUI.Components.C3
 
             if (Padding != null) yield return PropertyProp("padding", Padding);
 
-            // choose 'pie',  'donut', 'gauge', 'bar' or no type specific settings
+            // choose 'pie',  'donut', 'gauge', 'bar', 'area' or no type specific settings
             if (this is PieChart pie) yield return PropertyProp("pie", pie, true);
             else if (this is DonutChart donut) yield return PropertyProp("donut", donut, true);
             else if (this is GaugeChart gauge) yield return PropertyProp("gauge", gauge, true);
             else if (this is BarChart bar) yield return PropertyProp("bar", bar, true);
+            else if (this is AreaChart area) yield return PropertyProp("area", area, true);
 
             if (Legend != null) yield return PropertyProp("legend", Legend);
 

@@ -179,13 +179,10 @@ public abstract class FormItemList<T> : Form, IFormItemList<T>
 		{
 			lock (ChangedEventHandlers)
 			{
-				// Items added later get this handler through ChangedEventHandlers in Add.
+				// The base attaches the handler to the items present now, as its fields or sub-forms;
+				// items added later get it through ChangedEventHandlers in Add.
 				base.Changed += value;
 				ChangedEventHandlers.Add(value);
-				foreach (var item in Items)
-				{
-					AddChangedHandler(item, value);
-				}
 			}
 		}
 		remove
@@ -194,10 +191,6 @@ public abstract class FormItemList<T> : Form, IFormItemList<T>
 			{
 				base.Changed -= value;
 				ChangedEventHandlers.Remove(value);
-				foreach (var item in Items)
-				{
-					RemoveChangedHandler(item, value);
-				}
 			}
 		}
 	}

@@ -23,6 +23,9 @@ public class RenderedNode(VNode node, RenderedNode? parent, object id)
             yield return n;
     }
 
+    /// <summary>An input is masked when it or a node around it was made a password field.</summary>
+    public bool IsMasked => AncestorsAndSelf().Any(n => n.Node.IsPassword);
+
     /// <summary>The texts of this node and its descendants, in document order.</summary>
     public IEnumerable<string> Texts => DescendantsAndSelf().Where(n => n.Node.NodeType != VNodeType.input).Select(n => n.Node.Text).OfType<string>();
 }
@@ -271,7 +274,7 @@ public class Renderer
                 html.Append($"<textarea{attributes}>{Encode(node.Text)}</textarea>");
                 return;
             case VNodeType.input:
-                html.Append($"<input{(node.IsPassword ? " type=\"password\"" : "")}{attributes} value=\"{Encode(node.Text)}\">");
+                html.Append($"<input{(rendered.IsMasked ? " type=\"password\"" : "")}{attributes} value=\"{Encode(node.Text)}\">");
                 return;
             case VNodeType.Image:
                 html.Append($"<img{attributes} src=\"{Encode(node.Value)}\">");

@@ -215,7 +215,7 @@ namespace ALBELOR.MUI.Form
             ]),
             DOM.Modal((state.CurrentlyEdited != null),
                         state.ModalTexts.Caption,
-                        () => args.RenderEdit(new(state.CurrentlyEdited!, newEl =>
+                        () => state.CurrentlyEdited == null ? null : args.RenderEdit(new(state.CurrentlyEdited, newEl =>
                         {
                            // Switching the dialog to another record always makes it an existing
                            // one. Clearing the create state means a later success will not try to

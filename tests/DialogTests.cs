@@ -293,6 +293,10 @@ public class DialogTests
         Assert.Contains("cleaning up popper", page.Scripts.Last());
         Assert.Equal(2, page.Scripts.Count());
 
+        popper = DOM.Text("on");
+        page.NewPage();
+        Assert.Contains("main.OnReferenceLost", page.Scripts.Single());
+
         Assert.Throws<ArgumentException>(() => Ui.Page(() => PopperComponent.Use(DOM.Fragment(), null, PopperComponent.Placement.Top)));
         Assert.Throws<ArgumentException>(() => Ui.Page(() => PopperComponent.Use(DOM.Div(), DOM.Fragment(), PopperComponent.Placement.Top)));
     }

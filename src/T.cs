@@ -36,6 +36,6 @@ public static class T
     public static InternationalString SelectAll => InternationalString.T("Select all");
     public static InternationalString ShowDeleted => InternationalString.T("Show deleted");
 
-    public static InternationalString Edit2(string name) => InternationalString.T($"Edit {name}");
-    public static InternationalString NotMoreThanXCharacters(int max) => InternationalString.T($"Not more than {max} characters");
+    public static InternationalString Edit2(string name) => string.Format(InternationalString.T("Edit {0}").ToString(), name);
+    public static InternationalString NotMoreThanXCharacters(int max) => string.Format(InternationalString.T("Not more than {0} characters").ToString(), max);
 }

@@ -187,7 +187,7 @@ public class DataViewTests
         var cost = new Column("Cost", [3, 4], groupObject: "g");
         var chart = new SplineChart([sales, cost],
             new Size { Width = 100 }, new Padding { Left = 10 },
-            new Legend { Position = Legend.Positions.inset, Inset = new LegendInset { Anchor = LegendInset.Anchors.topright, X = 10 } },
+            new Legend { Position = Legend.Positions.inset, Inset = new LegendInset { Anchor = LegendInset.Anchors.topright, X = 10, Steps = 2 } },
             new Tooltip { Grouped = false }, new Zoom { Enabled = true, Type = Zoom.Types.drag },
             new Axis
             {
@@ -212,7 +212,7 @@ public class DataViewTests
             "type: 'spline'",
             "size: { width: 100.00 }",
             "padding: { left: 10.00 }",
-            "legend: { position: 'inset',inset: { anchor: 'top-right',x: 10.00 } }",
+            "legend: { position: 'inset',inset: { anchor: 'top-right',x: 10.00,step: 2.00 } }",
             "tooltip: { grouped: false }",
             "zoom: { enabled: true,type: 'drag' }",
             "axis: { rotated: true,x: { label: { text: 'X', position: 'outer-center' },type: 'category',categories: ['a','b'],padding: { left: 1.00,right: 2.00 },tick: { culling: { max: 3 },rotate: 45.00 } }",

@@ -153,6 +153,7 @@ public class DialogTests
 
         page.Click("Fruit");
         page.Click("Create");
+        Assert.False(page.Shows("exists"));
         page.Click("Cancel");
         Assert.False(page.Nodes.Any(n => n.Node.NodeType == VNodeType.input));
     }

@@ -96,8 +96,10 @@ public class EditListTests
     public void DeletedRecordsShowOnlyWhenTicked()
     {
         var page = Ui.Page(() => EditListComponent<Item, ItemForm, int>.Use(Args()));
+        Assert.True(page.Shows("1-20 / 24"));
         page.Click(T.ShowDeleted);
         Assert.Contains("Kirschen", Rows(page));
+        Assert.True(page.Shows("1-20 / 25"));
 
         page.Click("Kirschen");
         Assert.True(page.Shows(T.ReverseDeletion));
@@ -142,6 +144,10 @@ public class EditListTests
         Assert.True(page.Shows(T.Edit));
         Assert.Equal("Pflaumen", page.Input("Name").Node.Text);
         Assert.True(page.Shows(T.Disable));
+
+        page.Type("Name", "Pflaume");
+        page.Click(T.Apply);
+        Assert.Equal("apply Pflaume", Sent.Last());
     }
 
     [Fact]

@@ -193,14 +193,19 @@ public class FormTests
         Assert.Equal(["a", "C", "b"], list.Select(f => f.Value));
         Assert.Equal(["moved C to 1", "changed"], events);
 
+        first.Value = "A";
         events.Clear();
         list.Remove(first);
         list.Clear();
-        Assert.Equal(["removed a", "changed", "removed C", "removed b", "changed"], events);
+        Assert.Equal(["removed A", "changed", "removed C", "removed b", "changed"], events);
 
         list.Reset();
         Assert.Equal(["a", "b"], list.Select(f => f.Value));
         Assert.False(list.HasChanged);
+        events.Clear();
+        first.Value = "x";
+        third.Value = "y";
+        Assert.Equal(["changed"], events);
     }
 
     [Fact]
@@ -220,6 +225,14 @@ public class FormTests
         a.Name.Value = "Eve";
         Assert.Equal(2, list.NumberOfChanges);
         Assert.Equal(2, changed);
+
+        list.Remove(a);
+        list.Reset();
+        Assert.Equal([a, b], list.Items);
+        Assert.Equal("Ada", a.Name.Value);
+        changed = 0;
+        a.Name.Value = "Zoe";
+        Assert.Equal(1, changed);
     }
 
     [Fact]
@@ -303,6 +316,7 @@ public class FormTests
         page.Click("m");
         page.Click("ft");
         Assert.Equal("328.08", page.Input("Altitude").Node.Text);
+        Assert.False(altitude.HasChanged);
 
         page.Type("Altitude", "1000");
         Assert.Equal("304.8", altitude.Value.ToString(AltitudeUnit.Meter));
@@ -314,5 +328,6 @@ public class FormTests
         var height = new HeightEditField(null, HeightUnit.Inch);
         new Renderer(() => height.Render("Height")).Type("Height", "10");
         Assert.Equal("25.4", height.Value.ToString(HeightUnit.Centimeter));
+        Assert.True(altitude.HasChanged && weight.HasChanged && height.HasChanged);
     }
 }

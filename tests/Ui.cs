@@ -15,7 +15,7 @@ public static class Ui
 
     public static RenderedNode ByClass(this Renderer page, string className) => page.Nodes.First(n => n.HasClass(className));
 
-    /// <summary>The icon: the /// <summary>The icon (an &lt;i&gt; element of that Font Awesome class) with its wrapper.</summary>lt;i/// <summary>The icon (an &lt;i&gt; element of that Font Awesome class) with its wrapper.</summary>gt; element of that Font Awesome class, inside its wrapper.</summary>
+    /// <summary>The icon: the &lt;i&gt; element of that Font Awesome class, inside its wrapper.</summary>
     public static RenderedNode Icon(this Renderer page, string icon) => page.Nodes.First(n => n.Node.Text?.Contains($"class=\"{icon} ") == true);
 
     public static RenderedNode Last(this Renderer page, string text) => page.Nodes.Last(n => n.Node.Text == text);

@@ -23,6 +23,7 @@ namespace ALBELOR.MUI.Components {
 
         public override void OpenModal() {
             Form = CreateForm();
+            Error = null;
         }
 
         public override VNode RenderModal(Action close) {

@@ -1,4 +1,3 @@
-
 namespace ALBELOR.MUI.Components;
 
 public class ExpandableTextComponent

@@ -19,4 +19,5 @@ public sealed class EditFieldList<T> : FormItemList<T>
 
     protected override void AddChangedHandler(T item, EventHandler handler) => item.ValueChanged += handler;
     protected override void RemoveChangedHandler(T item, EventHandler handler) => item.ValueChanged -= handler;
+    protected override void ResetItem(T item) => item.Reset();
 }

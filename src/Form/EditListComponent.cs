@@ -184,11 +184,12 @@ namespace ALBELOR.MUI.Form
 
          // Deleted items are left out unless the user ticks the box, and only when IsDeleted is
          // given. Without IsDeleted every item is always shown.
-         var collection = args.Delete?.IsDeleted != null && !state.ShowDeleted.Value ? args.GetCollection().Where(s => !args.Delete.IsDeleted(s)) : args.GetCollection();
+         var hideDeleted = args.Delete?.IsDeleted != null && !state.ShowDeleted.Value;
+         var collection = hideDeleted ? args.GetCollection().Where(s => !args.Delete!.IsDeleted(s)) : args.GetCollection();
 
          // Filtering only happens when the caller supplies match strings and the filter has parts.
-         // Otherwise the unfiltered collection is paged with the count from GetCount, so that
-         // count should agree with the collection.
+         // Otherwise the collection is paged with the count from GetCount, so that count should
+         // agree with the collection, or with its own count while deleted items are left out.
          TSource[]? collectionFiltered = null;
          if (args.GetFilterMatchStrings != null && state.SearchFilterParts.Any())
          {
@@ -250,7 +251,7 @@ namespace ALBELOR.MUI.Form
                      state.ModalTexts = state.ModalTexts with { Caption = T.Edit2(args.AdditionalCaption(item)) };
                   }
                })
-               : TableComponent<TSource>.UsePaginated(collection, args.Columns, args.GetCount(), 20, item =>
+               : TableComponent<TSource>.UsePaginated(collection, args.Columns, hideDeleted ? collection.Count() : args.GetCount(), 20, item =>
                {
                   state.CurrentlyEdited = args.CreateEditObject(item);
                   state.IsNew = false;
@@ -330,9 +331,9 @@ namespace ALBELOR.MUI.Form
          ICommand command = getCommand(CurrentlyEdited);
 
          // The ID is read from the command before it runs, so OnSuccess can reopen the record just
-         // created. GetID only exists when the dialog was opened through Add; otherwise the ID
+         // created. GetID is only used for a new record opened through Add; otherwise the ID
          // falls back to default.
-         IDToKeepOpen = _CreateParams?.GetID?.Invoke(command) ?? default;
+         IDToKeepOpen = IsNew ? _CreateParams?.GetID?.Invoke(command) ?? default : default;
          return new(command, OnError, OnSuccess);
       }
 

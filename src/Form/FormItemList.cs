@@ -45,12 +45,34 @@ public abstract class FormItemList<T> : Form, IFormItemList<T>
 	protected override void OnReset()
 	{
 		// Reset restores the snapshot by calling getItems again, so the delegate must return the
-		// original items.
+		// original items. The base reset reached only the items listed before, so restored items are
+		// reset here and get the handlers back, and items no longer listed lose them.
+		var before = List.ToArray();
 		InitArrays();
+		lock (ChangedEventHandlers)
+		{
+			foreach (var item in before.Except(List))
+			{
+				foreach (var handler in ChangedEventHandlers)
+				{
+					RemoveChangedHandler(item, handler);
+				}
+			}
+
+			foreach (var item in List.Except(before))
+			{
+				ResetItem(item);
+				foreach (var handler in ChangedEventHandlers)
+				{
+					AddChangedHandler(item, handler);
+				}
+			}
+		}
 	}
 
 	protected abstract void AddChangedHandler(T item, EventHandler handler);
 	protected abstract void RemoveChangedHandler(T item, EventHandler handler);
+	protected abstract void ResetItem(T item);
 
 	#region Item list manipulation
 	public void Add(T newItem)

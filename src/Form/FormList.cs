@@ -15,4 +15,5 @@ public sealed class FormList<T>(Func<IEnumerable<T>> getItems) : FormItemList<T>
 
     protected override void AddChangedHandler(T item, EventHandler handler) => item.Changed += handler;
     protected override void RemoveChangedHandler(T item, EventHandler handler) => item.Changed -= handler;
+    protected override void ResetItem(T item) => item.Reset();
 }

@@ -23,6 +23,8 @@ public readonly struct Altitude(Length length) : IMeasurement<Altitude, Altitude
 
     public string ToString(AltitudeUnit unit)
         => Measurements.Format(Length.As(unit == AltitudeUnit.Foot ? LengthUnit.Foot : LengthUnit.Meter));
+
+    public override string ToString() => ToString(AltitudeUnit.Meter);
 }
 
 public readonly struct Height(Length length) : IMeasurement<Height, HeightUnit>
@@ -40,6 +42,8 @@ public readonly struct Height(Length length) : IMeasurement<Height, HeightUnit>
         => new(Length.From(double.Parse(input, CultureInfo.InvariantCulture), ToLengthUnit(unit)));
 
     public string ToString(HeightUnit unit) => Measurements.Format(Length.As(ToLengthUnit(unit)));
+
+    public override string ToString() => ToString(HeightUnit.Meter);
 }
 
 public readonly struct Weight(Mass mass) : IMeasurement<Weight, WeightUnit>
@@ -51,6 +55,8 @@ public readonly struct Weight(Mass mass) : IMeasurement<Weight, WeightUnit>
 
     public string ToString(WeightUnit unit)
         => Measurements.Format(Mass.As(unit == WeightUnit.Pound ? MassUnit.Pound : MassUnit.Kilogram));
+
+    public override string ToString() => ToString(WeightUnit.Kilogram);
 }
 
 internal static class Measurements

@@ -44,7 +44,7 @@ namespace ALBELOR.MUI.Components.C3
 
             if (X.HasValue) yield return DecimalProp("x", X.Value);
             if (Y.HasValue) yield return DecimalProp("y", Y.Value);
-            if (Steps.HasValue) yield return DecimalProp("steps", Steps.Value);
+            if (Steps.HasValue) yield return DecimalProp("step", Steps.Value);
         }
 
         /// <summary>

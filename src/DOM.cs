@@ -43,7 +43,7 @@ public static class DOM
             Size.Default => BtnSizeDefault,
             Size.Small => BtnSizeSmall,
             Size.Large => BtnSizeLarge,
-            _ => throw new NotImplementedException()
+            _ => BtnSizeLarge
         };
 
         var typeStyle = buttonType switch

@@ -607,7 +607,7 @@ internal class Styles
                     BorderRightColor(LabelColor),
                     MarginBottom("0.2rem")
                     ),
-                Def($"not({InputMultiline})", BaseHeight)
+                Def($"&:not(.{InputMultiline})", BaseHeight)
             ),
             Def($"& input, & > .{InputMultiline} textarea", BaseFont, InputMacro,
                 Def("&[type=color]", MarginBottom("-3px")),
@@ -1149,7 +1149,7 @@ internal class Styles
             Def(Header4, LineHeight("1.4"), FontSize("1em"), FontWeight("bolder")),
 
             Def(BaseMarginRight,
-                MarginLeft("0.5rem")),
+                MarginRight("0.5rem")),
             Def(BaseMarginTop,
                 MarginTop("0.5rem")),
             Def(BaseMarginBottom,

@@ -20,7 +20,7 @@ public class ControlsTests
             Assert.True(Button(Ui.Page(() => DOM.Button("b", type, () => { })), "b").HasClass("Btn" + type));
         foreach (var size in new[] { DOM.Size.Small, DOM.Size.Default, DOM.Size.Large })
             Assert.True(Button(Ui.Page(() => DOM.Button("b", DOM.ButtonType.Primary, () => { }, size)), "b").HasClass($"BtnSize{size}"));
-        Assert.Throws<NotImplementedException>(() => DOM.Button("b", DOM.ButtonType.Primary, () => { }, DOM.Size.ExtraLarge));
+        Assert.True(Button(Ui.Page(() => DOM.Button("b", DOM.ButtonType.Primary, () => { }, DOM.Size.Full)), "b").HasClass("BtnSizeLarge"));
         Assert.True(Button(Ui.Page(() => DOM.Button("b", DOM.ButtonType.Primary, () => null, DOM.Size.ExtraLarge)), "b").HasClass("BtnSizeLarge"));
 
         int clicks = 0;

@@ -147,6 +147,10 @@ public class DataViewTests
         Assert.True(page.Shows(month));
         page.Click(page.Icon("fas fa-chevron-right"));
         Assert.True(page.Shows(today.AddMonths(1).ToString("MMMM yyyy")));
+        // Back from a day of next month that lies before today's day still reaches this month.
+        var next = Ui.Page(() => CalendarComponent.Use(_ => true, _ => false, null, startDay: today.AddDays(1 - today.Day).AddMonths(1)));
+        next.Click(next.Icon("fas fa-chevron-left"));
+        Assert.True(next.Shows(month));
 
         var past = Ui.Page(() => CalendarComponent.Use(_ => true, _ => false, null, new PastRenderer(), new DateOnly(2031, 2, 10)));
         Assert.True(past.Shows("February 2031"));
@@ -164,8 +168,8 @@ public class DataViewTests
         page.Render();
 
         Assert.Equal(2, page.Scripts.Count());
-        Assert.Contains($"new Date('{target.ToString(CultureInfo.InvariantCulture)}')", page.Scripts.First());
-        Assert.Contains(" 23:59:58 ", page.Scripts.Last());
+        Assert.Contains("new Date('2030-01-02T03:04:05.000+00:00')", page.Scripts.First());
+        Assert.Contains("T23:59:58.000", page.Scripts.Last());
         Assert.True(page.Shows("00:00:00"));
     }
 
@@ -192,7 +196,7 @@ public class DataViewTests
             new Axis
             {
                 Rotated = true,
-                XAxis = new AxisX { Type = AxisXType.category, Categories = ["a", "b"], Label = new AxisLabel("X", "outer-center"), Padding = new AxisPaddingX(1, 2), Tick = new TickX { Rotate = 45, Culling = true, CullingMax = 3 } },
+                XAxis = new AxisX { Type = AxisXType.category, Categories = ["a", "b'c"], Label = new AxisLabel("X", "outer-center"), Padding = new AxisPaddingX(1, 2), Tick = new TickX { Rotate = 45, Culling = true, CullingMax = 3 } },
                 YAxis = new AxisY { Min = 0, Tick = new TickY { Format = "d3.format('$')", Values = [0.125m] } },
                 Y2Axis = new AxisY2 { Show = true, Default = (0, 12.5m) },
             },
@@ -215,7 +219,7 @@ public class DataViewTests
             "legend: { position: 'inset',inset: { anchor: 'top-right',x: 10.00,step: 2.00 } }",
             "tooltip: { grouped: false }",
             "zoom: { enabled: true,type: 'drag' }",
-            "axis: { rotated: true,x: { label: { text: 'X', position: 'outer-center' },type: 'category',categories: ['a','b'],padding: { left: 1.00,right: 2.00 },tick: { culling: { max: 3 },rotate: 45.00 } }",
+            "axis: { rotated: true,x: { label: { text: 'X', position: 'outer-center' },type: 'category',categories: ['a','b\\u0027c'],padding: { left: 1.00,right: 2.00 },tick: { culling: { max: 3 },rotate: 45.00 } }",
             "y: { min: 0.00,tick: { format: d3.format('$'),values: [0.13] } }",
             "y2: { show: true,default: [0.00, 12.50] }",
             "grid: { x: { show: true },y: { lines: [{value: 5,text: 'limit',position: 'end',class: 'warn'}] } }",

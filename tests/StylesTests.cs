@@ -22,6 +22,7 @@ public class StylesTests
         Assert.Matches(@"\.BtnOutlineDanger:hover \{ background-color: #d9534f; \}", css);
         // ChangeColor lightens #d9534f by 75% toward white.
         Assert.Matches(@"\.DangerText \{[^}]*color: #d9534f;[^}]*background-color: #F5D4D3;", css);
+        Assert.Contains(".InputField > div:first-child:not(.InputMultiline) { height: 3rem; }", css);
     }
 
     [Fact]

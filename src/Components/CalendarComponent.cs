@@ -55,7 +55,7 @@ public class CalendarComponent
         protected virtual void OnClickBackwardsInTime(DateOnly someDayInCurrentMonth, Action<int> addMonths)
         {
             // if disabling into past dates possible and we're not below
-            if (AllowDatesInPast || someDayInCurrentMonth.AddMonths(-1) >= Sys.Time.Today) addMonths(-1);
+            if (AllowDatesInPast || someDayInCurrentMonth.AddMonths(-1) >= Sys.Time.Today.AddDays(1 - Sys.Time.Today.Day)) addMonths(-1);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ public class CalendarComponent
         /// <param name="someDayInCurrentMonth">The current month's date.</param>
         /// <returns>The style for a disabled date if it's in the past and disabling is enabled, null otherwise.</returns>
         protected virtual Style? GetDisabledStyle(DateOnly someDayInCurrentMonth)
-            => someDayInCurrentMonth.AddMonths(-1) < Sys.Time.Today && !AllowDatesInPast ? MarkerStyles.NotInteractable : null;
+            => someDayInCurrentMonth.AddMonths(-1) < Sys.Time.Today.AddDays(1 - Sys.Time.Today.Day) && !AllowDatesInPast ? MarkerStyles.NotInteractable : null;
     }
 
     /// <summary>

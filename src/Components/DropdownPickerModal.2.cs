@@ -20,6 +20,7 @@ namespace ALBELOR.MUI.Components
         {
 			// A fresh form on every open, so earlier input and errors on it are discarded.
 			Form = CreateForm();
+			Error = null;
 		}
 		public override VNode RenderModal(Action<TPickerItem> selectItem)
 		{
@@ -56,7 +57,7 @@ namespace ALBELOR.MUI.Components
                     T.Cancel,
 					DOM.ButtonType.OutlineAttention,
 					CancelForm)],
-				null,
+				Error,
 				DOM.ModalSize.Regular,
 				CancelForm);
 		}

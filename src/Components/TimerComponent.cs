@@ -35,13 +35,13 @@ namespace ALBELOR.MUI.Components
 
     var update = function(){{
 
-        if (!container)
+        if (!container.isConnected)
         {{
             clearInterval(intervalID);
             return;
         }}
 
-        var targetTime = new Date('{targetTime.ToString(System.Globalization.CultureInfo.InvariantCulture)}');
+        var targetTime = new Date('{targetTime.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz", System.Globalization.CultureInfo.InvariantCulture)}');
         var remainingTime = targetTime - Date.now();
 
         if (remainingTime < 0)

@@ -172,7 +172,7 @@ namespace ALBELOR.MUI.Form
 
          VNode[] modalButtons =
          [
-            DOM.Button(T.Cancel, DOM.ButtonType.OutlinePrimary, state.OnSuccess),
+            DOM.Button(T.Cancel, DOM.ButtonType.OutlinePrimary, () => { state.IsNew = false; state.OnSuccess(); }),
             RenderDeleteButton(state, args.Delete),
             RenderReverseDeletionButton(state, args.Delete),
             RenderDisableButton(state, args.Disable),
@@ -349,8 +349,9 @@ namespace ALBELOR.MUI.Form
          // lookup leaves it closed.
          ModalTexts = ModalTexts with { Exception = null };
          CurrentlyEdited = null;
-         // OnSuccess also runs for Cancel and after a deletion. Only a dialog opened through Add
-         // (IsNew) whose CreateParams has KeepOpenAfterCreation and OpenID will reopen the record.
+         // OnSuccess also runs for Cancel, which clears IsNew first, and after a deletion. Only a
+         // dialog opened through Add (IsNew) whose CreateParams has KeepOpenAfterCreation and OpenID
+         // will reopen the record.
          if (IsNew && _CreateParams != null && _CreateParams.KeepOpenAfterCreation && _CreateParams.OpenID != null)
          {
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 
 namespace ALBELOR.MUI.Components.C3;
 
@@ -28,7 +29,7 @@ public class AxisX : BaseAxis
         if (Localtime.HasValue)
             yield return BoolProp("localtime", Localtime.Value);
         if (Categories != null)
-            yield return "categories: [" + ToPropertyString(Categories.Select(c => "'" + c + "'"), false) + "]";
+            yield return "categories: [" + ToPropertyString(Categories.Select(c => JsonConvert.ToString(c, '\'', StringEscapeHandling.EscapeHtml)), false) + "]";
         if (Height.HasValue)
             yield return DecimalProp("height", Height.Value);
         // Written as an invariant two-decimal pair, for example (1, 5) gives "extent: [1.00,

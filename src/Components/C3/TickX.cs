@@ -35,6 +35,7 @@ namespace ALBELOR.MUI.Components.C3
             if (Rotate.HasValue) yield return DecimalProp("rotate", Rotate.Value);
             if (MultiLine.HasValue) yield return BoolProp("multiline", MultiLine.Value);
             if (MultiLineMax.HasValue) yield return IntProp("multilineMax", MultiLineMax.Value);
+            if (Width != null) yield return StringProp("width", Width);
         }
     }
 }

@@ -19,19 +19,19 @@ public class ImageRepository
 		// Path.GetFullPath resolves ".." segments, so a request like "../x" ends up outside
 		// BaseFilePath and fails the prefix check below. BaseFilePath ends on a separator, so a
 		// sibling folder sharing its name as a prefix is rejected too.
-		string text = Path.GetFullPath(Path.Combine(BaseFilePath, relativePath));
-		if (!text.StartsWith(BaseFilePath))
+		string fullPath = Path.GetFullPath(Path.Combine(BaseFilePath, relativePath));
+		if (!fullPath.StartsWith(BaseFilePath))
 		{
-			throw new Exception($"{text} [{relativePath}] has to start with {BaseFilePath}");
+			throw new Exception($"{fullPath} [{relativePath}] has to start with {BaseFilePath}");
 		}
-		return text;
+		return fullPath;
 	}
 
 	public bool HandleRequest(HttpHandlerArgs args)
 	{
-		string text2 = args.Request["file"];
-		string pathFromRequest = GetPathFromRequest(text2);
-		string text3 = Path.GetFileName(pathFromRequest);
+		string requestedFile = args.Request["file"];
+		string pathFromRequest = GetPathFromRequest(requestedFile);
+		string fileName = Path.GetFileName(pathFromRequest);
 		if (!File.Exists(pathFromRequest))
 		{
 			// Missing file: retry with the extension stripped, e.g. "a/b.png" becomes "a/b". The
@@ -44,7 +44,7 @@ public class ImageRepository
 			}
 		}
 		HttpResponse httpResponse = new HttpResponse();
-		SimpleFileStream simpleFileStream = new SimpleFileStream(pathFromRequest, text3);
+		SimpleFileStream simpleFileStream = new SimpleFileStream(pathFromRequest, fileName);
 		httpResponse.AddMimeContent(args.Request, simpleFileStream);
 		httpResponse.Expires = new DateTime(2100, 1, 1);
 		args.Response = httpResponse;

@@ -511,8 +511,8 @@ public static class DOM
         => GenericSpecializedInput(label, val, setter, s => DateOnly.Parse(s), "date", d => d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), min, max, style ?? BasicStyles.W10C, errorText, node => { if (DateOnly.Parse(node.Text!) == default) node.Text = null; });
 
     [SuppressMessage("Usage", "ALBELOR1014:JSON may only be used in Client-Code")] public static VNode TimeInput(string label, TimeOnly val, Action<TimeOnly> setter, Style? style = null, TimeOnly? min = null, TimeOnly? max = null, bool showSeconds = false, string? errorText = null)
-        => GenericSpecializedInput(label, val, setter, s => TimeOnly.Parse(s), "time", _time => showSeconds ? FormatTime(_time, "HH:mm:ss") : FormatTime(_time, "HH:mm"), min, max, style ?? (showSeconds ? BasicStyles.W10C : BasicStyles.W8C), errorText, node => { if (showSeconds) node.CustomAttributes += "step='1'"; });
-    private static string FormatTime(TimeOnly _time, string _format) => _time.ToString(_format, CultureInfo.InvariantCulture);
+        => GenericSpecializedInput(label, val, setter, s => TimeOnly.Parse(s), "time", time => showSeconds ? FormatTime(time, "HH:mm:ss") : FormatTime(time, "HH:mm"), min, max, style ?? (showSeconds ? BasicStyles.W10C : BasicStyles.W8C), errorText, node => { if (showSeconds) node.CustomAttributes += "step='1'"; });
+    private static string FormatTime(TimeOnly time, string format) => time.ToString(format, CultureInfo.InvariantCulture);
 
 
     [SuppressMessage("Usage", "ALBELOR1014:JSON may only be used in Client-Code")] public static VNode LocalDateTimeInput(string label, LocalDateTime val, Action<LocalDateTime> setter, Style? style = null, LocalDateTime? min = null, LocalDateTime? max = null, string? errorText = null)
@@ -543,11 +543,11 @@ public static class DOM
         if (mode.HasFlag(TimeDisplayModes.Seconds))
             nodes.Add(Input($"{val.Seconds:00}", s => modify(val.Days, val.Hours, val.Minutes, ParseOrZero(s)), Styles.TimeSpanInput));
 
-        foreach (var _index in Enumerable.Range(0, nodes.Count))
-            nodes[_index] = nodes[_index].WithCustomAttributes("onclick=\"this.select()\";");
+        foreach (var index in Enumerable.Range(0, nodes.Count))
+            nodes[index] = nodes[index].WithCustomAttributes("onclick=\"this.select()\";");
 
-        foreach (var _index in Enumerable.Range(1, Math.Max(nodes.Count - 1, 0)).Reverse())
-            nodes.Insert(_index, ALBELOR.UI.React.DOM.Text(":", TimeSpanInputDelimiter));
+        foreach (var index in Enumerable.Range(1, Math.Max(nodes.Count - 1, 0)).Reverse())
+            nodes.Insert(index, ALBELOR.UI.React.DOM.Text(":", TimeSpanInputDelimiter));
 
         if (!hideFormatInLabel)
             label += " (" + string.Join(':',

@@ -266,9 +266,9 @@ public abstract class Form : IForm
 	protected void UpdateShowErrorsInFields()
 	{
 		// Sub-forms always inherit this form's hide flag, including when errors are hidden.
-		foreach (var subFrom in AdditionalForms)
+		foreach (var subForm in AdditionalForms)
 		{
-			(subFrom as Form)?.SetShowErrorsForSubForms(HideErrors);
+			(subForm as Form)?.SetShowErrorsForSubForms(HideErrors);
 		}
 
 		// Fields are only ever switched to showing errors here; hiding never turns their

@@ -9,7 +9,7 @@ public class ExpandableComponent
 {
 	private bool IsExpanded;
 
-	private void ToggleExpanse() => IsExpanded = !IsExpanded;
+	private void ToggleExpansion() => IsExpanded = !IsExpanded;
 
 	/// <summary>
 	/// Plain-text caption overload; it wraps the string and delegates to the VNode overload.
@@ -25,7 +25,7 @@ public class ExpandableComponent
 					  Styles.Dropdown,
 					  DOM.Row(
 						  Styles.DropBtn,
-						  state.ToggleExpanse,
+						  state.ToggleExpansion,
 						  caption.AndStyle(Styles.InlineBlock & Styles.BaseMargin),
 						  state.IsExpanded ? DOM.Icon("fas fa-caret-down", null, Styles.IconWidth) : DOM.Icon("fas fa-caret-right", null, Styles.IconWidth)
 					  ),

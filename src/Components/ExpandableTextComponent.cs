@@ -4,7 +4,7 @@ public class ExpandableTextComponent
 {
 	private bool IsExpanded;
 
-	private void ToggleExpanse() => IsExpanded = !IsExpanded;
+	private void ToggleExpansion() => IsExpanded = !IsExpanded;
 
 	/// <summary>
 	/// Returns null for null or empty text, so no clickable empty node is rendered; clicking
@@ -15,7 +15,7 @@ public class ExpandableTextComponent
 			DOM.Text(
 				text,
 				Styles.ExpandableText & maxWidth & (state.IsExpanded ? Styles.BreakSpaces : null),
-				state.ToggleExpanse
+				state.ToggleExpansion
 			)
 		);
 }

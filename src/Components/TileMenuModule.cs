@@ -117,21 +117,21 @@ namespace ALBELOR.MUI.Components
         /// </summary>
         public record BadgeTile : TileEntry
         {
-            private readonly Func<int> GetbadgeCount;
+            private readonly Func<int> GetBadgeCount;
             public BadgeTile(InternationalString title, string icon, Action onclick, Func<int> getbadgeCount = null, Func<bool> show = null) : base(title, icon, onclick, show)
             {
-                GetbadgeCount = getbadgeCount;
+                GetBadgeCount = getbadgeCount;
             }
             public BadgeTile(InternationalString title, string icon, Func<VNode> getContent, Func<int> getbadgeCount = null, Func<bool> show = null) : base(title, icon, getContent, show)
             {
-                GetbadgeCount = getbadgeCount;
+                GetBadgeCount = getbadgeCount;
             }
 
             /// <summary>
             /// No badge is rendered when no count function is given. A count of zero still shows
             /// "0".
             /// </summary>
-            protected override VNode RenderExtraContent() => GetbadgeCount != null ? ALBELOR.UI.React.DOM.FlowText(GetbadgeCount().ToString(), Styles.BadgePosition & Styles.BaseMarginRight & Styles.Badge & Styles.BadgeInfo) : null;
+            protected override VNode RenderExtraContent() => GetBadgeCount != null ? ALBELOR.UI.React.DOM.FlowText(GetBadgeCount().ToString(), Styles.BadgePosition & Styles.BaseMarginRight & Styles.Badge & Styles.BadgeInfo) : null;
         }
 
         public class UserAndLogoutTile

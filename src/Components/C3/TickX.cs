@@ -20,9 +20,9 @@ namespace ALBELOR.MUI.Components.C3
 
         public override IEnumerable<string> GetProperties()
         {
-            foreach (var base_prop in base.GetProperties())
+            foreach (var prop in base.GetProperties())
             {
-                yield return base_prop;
+                yield return prop;
             }
 
             if (Centered.HasValue) yield return BoolProp("centered", Centered.Value);

@@ -26,7 +26,7 @@ namespace ALBELOR.MUI.Components
 			int maxDisplayItemCount = 5;
 
 			// Compute basic metrics.
-			PageCount = (int)Math.Ceiling((decimal)itemCount / (decimal)pageSize);
+			PageCount = (int)Math.Ceiling((decimal)itemCount / pageSize);
 			// Keeps the index valid after the item count shrinks. With zero items PageCount is 0
 			// and this yields -1; RenderPager returns early in that case.
 			CurrentPageIndex = Math.Min(PageCount - 1, Math.Max(0, CurrentPageIndex));
@@ -80,7 +80,7 @@ namespace ALBELOR.MUI.Components
 			{
 				state.UpdateState(itemCount, pageSize);
 				return DOM.Div(Styles.PaginationContainer,
-					DOM.Div(collection.Skip((state.CurrentPageIndex * pageSize)).Take(pageSize).Select(item => renderRow(item))),
+					DOM.Div(collection.Skip(state.CurrentPageIndex * pageSize).Take(pageSize).Select(item => renderRow(item))),
 					DOM.Div(Styles.PaginationBar,
 						RenderPagerText(state, itemCount),
 						RenderPager(state, itemCount)));
@@ -109,25 +109,25 @@ namespace ALBELOR.MUI.Components
 
 			// Used for all four arrow buttons; when the move is not allowed it gets no click
 			// handler, not just the disabled style.
-			VNode Back(string icon, int targetPageIndex, bool canGo)
+			VNode RenderArrow(string icon, int targetPageIndex, bool canGo)
 			{
-				return DOM.Div((Styles.PageItem & (canGo ? null : Styles.Disabled)), canGo ? () => state.CurrentPageIndex = targetPageIndex : null,
+				return DOM.Div(Styles.PageItem & (canGo ? null : Styles.Disabled), canGo ? () => state.CurrentPageIndex = targetPageIndex : null,
 					DOM.Icon(icon, null, Styles.ArrowStyle, false));
 			}
 
 			VNode RenderButton(int pageIndex)
 			{
-				return DOM.Div((Styles.PageItem & (pageIndex == state.CurrentPageIndex ? Styles.Active : null) & Styles.TextAlignCenter),
+				return DOM.Div(Styles.PageItem & (pageIndex == state.CurrentPageIndex ? Styles.Active : null) & Styles.TextAlignCenter,
 						pageIndex == state.CurrentPageIndex ? null : () => state.CurrentPageIndex = pageIndex,
 						ALBELOR.UI.React.DOM.FlowText($"{pageIndex + 1}", Styles.PaginationFlowText));
 			}
 
 			return DOM.Div(Styles.Pager,
-				Back("fas fa-angle-double-left", 0, state.CanGoBackward),
-				Back("fas fa-angle-left", state.CurrentPageIndex - 1, state.CanGoBackward),
+				RenderArrow("fas fa-angle-double-left", 0, state.CanGoBackward),
+				RenderArrow("fas fa-angle-left", state.CurrentPageIndex - 1, state.CanGoBackward),
 				DOM.Fragment(Enumerable.Range(state.StartPageIndex, state.EndPageIndex - state.StartPageIndex + 1).Select(RenderButton).ToArray()),
-				Back("fas fa-angle-right", state.CurrentPageIndex + 1, state.CanGoForward),
-				Back("fas fa-angle-double-right", state.PageCount - 1, state.CanGoForward));
+				RenderArrow("fas fa-angle-right", state.CurrentPageIndex + 1, state.CanGoForward),
+				RenderArrow("fas fa-angle-double-right", state.PageCount - 1, state.CanGoForward));
 		}
 	}
 }

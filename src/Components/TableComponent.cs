@@ -65,24 +65,22 @@ namespace ALBELOR.MUI.Components
 
         internal static IOrderedEnumerable<T> GetOrderedCollection(IEnumerable<T> oc, BaseColumn col)
         {
-            var orderedCollection = col.Direction switch
+            return col.Direction switch
             {
                 BaseColumn.SortDirection.Ascending => oc.OrderBy(e => col.GetSortObject(e)),
                 BaseColumn.SortDirection.Descending => oc.OrderByDescending(e => col.GetSortObject(e)),
                 _ => throw new NotImplementedException()
             };
-            return orderedCollection;
         }
 
         internal static IOrderedEnumerable<T> GetOrderedCollection(IOrderedEnumerable<T> oc, BaseColumn col)
         {
-            var orderedCollection = col.Direction switch
+            return col.Direction switch
             {
                 BaseColumn.SortDirection.Ascending => oc.ThenBy(e => col.GetSortObject(e)),
                 BaseColumn.SortDirection.Descending => oc.ThenByDescending(e => col.GetSortObject(e)),
                 _ => throw new NotImplementedException()
             };
-            return orderedCollection;
         }
 
         private static VNode RenderColumnHeaders(TableComponent<T> state)

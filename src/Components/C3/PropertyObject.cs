@@ -41,8 +41,8 @@ namespace ALBELOR.MUI.Components.C3
 
         protected string ObjectProp(string name, object obj)
         {
-            if (obj is string)
-                return name + ": " + JsonConvert.ToString((string)obj, '\'', StringEscapeHandling.EscapeHtml);
+            if (obj is string text)
+                return name + ": " + JsonConvert.ToString(text, '\'', StringEscapeHandling.EscapeHtml);
             else
                 return name + ": " + FormattableString.Invariant($"{obj}");
         }

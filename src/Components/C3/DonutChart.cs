@@ -6,7 +6,7 @@ namespace ALBELOR.MUI.Components.C3
     /// Donut chart; zoom, axis, grid, point and line settings are always passed as null, so none of
     /// those blocks are emitted.
     /// </summary>
-    public class DonutChart : SomeSameProps
+    public class DonutChart : ArcChart
     {
         public DonutChart(Column[] columns, Size size = null, Padding padding = null, Legend legend = null,
             Tooltip tooltip = null, bool? expand = null, LabelWithThreshold label = null, string title = null,

@@ -6,7 +6,7 @@ namespace ALBELOR.MUI.Components.C3
     /// Gauge chart; like other round charts it never passes zoom, axis, grid, point or line
     /// settings.
     /// </summary>
-    public class GaugeChart : SomeSameProps
+    public class GaugeChart : ArcChart
     {
         /// <summary>
         /// Label here is the plain Label, so a gauge takes no threshold option.

@@ -1,9 +1,9 @@
 namespace ALBELOR.MUI.Components.C3
 {
     /// <summary>
-    /// Pie chart; it uses only the shared expand and label options of SomeSameProps.
+    /// Pie chart; it uses only the shared expand and label options of ArcChart.
     /// </summary>
-    public class PieChart : SomeSameProps
+    public class PieChart : ArcChart
     {
         public PieChart(Column[] columns, Size size = null, Padding padding = null, Legend legend = null,
             Tooltip tooltip = null, bool? expand = null, LabelWithThreshold label = null)

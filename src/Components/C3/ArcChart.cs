@@ -5,9 +5,9 @@ namespace ALBELOR.MUI.Components.C3
     /// <summary>
     /// Shared base for pie, donut and gauge charts: expand and label settings.
     /// </summary>
-    public abstract class SomeSameProps : Chart
+    public abstract class ArcChart : Chart
     {
-        protected SomeSameProps(Column[] columns, Size size, Padding padding, Legend legend, Tooltip tooltip, Zoom zoom, Axis axis, Grid grid, PointSettings pointSettings, LineSettings lineSettings, bool? expand, Label label) : base(columns, size, padding, legend, tooltip, zoom, axis, grid, pointSettings, lineSettings)
+        protected ArcChart(Column[] columns, Size size, Padding padding, Legend legend, Tooltip tooltip, Zoom zoom, Axis axis, Grid grid, PointSettings pointSettings, LineSettings lineSettings, bool? expand, Label label) : base(columns, size, padding, legend, tooltip, zoom, axis, grid, pointSettings, lineSettings)
         {
             Expand = expand;
             Label = label;
